@@ -1,0 +1,16 @@
+using AutoMapper;
+using TextCaseProfile = AutoMapper.Profile;
+
+namespace MileZo.AutoMapper;
+
+/// <summary>
+/// Maps source members like user_name onto destination members like UserName.
+/// </summary>
+public abstract class LowerUnderscoreToPascalCaseProfile : TextCaseProfile
+{
+    protected LowerUnderscoreToPascalCaseProfile()
+    {
+        SourceMemberNamingConvention = new LowerUnderscoreNamingConvention();
+        DestinationMemberNamingConvention = new PascalCaseNamingConvention();
+    }
+}

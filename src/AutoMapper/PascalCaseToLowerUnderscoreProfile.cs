@@ -1,0 +1,16 @@
+using AutoMapper;
+using TextCaseProfile = AutoMapper.Profile;
+
+namespace MileZo.AutoMapper;
+
+/// <summary>
+/// Maps source members like UserName onto destination members like user_name.
+/// </summary>
+public abstract class PascalCaseToLowerUnderscoreProfile : TextCaseProfile
+{
+    protected PascalCaseToLowerUnderscoreProfile()
+    {
+        SourceMemberNamingConvention = new PascalCaseNamingConvention();
+        DestinationMemberNamingConvention = new LowerUnderscoreNamingConvention();
+    }
+}

@@ -1,0 +1,12 @@
+using AutoMapper;
+
+namespace MileZo.AutoMapper.TypeConverters;
+
+public class DateTimeToTimestampTypeConverter : ITypeConverter<DateTime, long>
+{
+    public long Convert(DateTime source, long destination, ResolutionContext context)
+    {
+        // Whole seconds since the Unix epoch.
+        return source.GetEpochSeconds();
+    }
+}
