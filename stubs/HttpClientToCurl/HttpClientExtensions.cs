@@ -42,6 +42,6 @@ public static class HttpClientExtensions
 
     private static string Quote(string value)
     {
-        return "'" + value?.Replace("'", "'\\''") + "'";
+        return "'" + value.Replace("'", "'\\''") + "'";
     }
 }
