@@ -1,12 +1,11 @@
 using AutoMapper;
-using TextCaseProfile = AutoMapper.Profile;
 
 namespace MileZo.AutoMapper;
 
 /// <summary>
 /// Maps source members like user_name onto destination members like UserName.
 /// </summary>
-public abstract class LowerUnderscoreToPascalCaseProfile : TextCaseProfile
+public abstract class LowerUnderscoreToPascalCaseProfile : Profile
 {
     protected LowerUnderscoreToPascalCaseProfile()
     {

@@ -1,12 +1,11 @@
 using AutoMapper;
-using TextCaseProfile = AutoMapper.Profile;
 
 namespace MileZo.AutoMapper;
 
 /// <summary>
 /// Maps source members like UserName onto destination members like user_name.
 /// </summary>
-public abstract class PascalCaseToLowerUnderscoreProfile : TextCaseProfile
+public abstract class PascalCaseToLowerUnderscoreProfile : Profile
 {
     protected PascalCaseToLowerUnderscoreProfile()
     {
