@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace MileZo.ComponentModels;
 
 /// <summary>
-/// Shape of a pick-list or tree node; TConcretType lets Children hold the implementing type itself.
+/// Shape of a pick-list or tree node; TConcreteType lets Children hold the implementing type itself.
 /// </summary>
-public interface IDisplayTextValue<TValueType, TConcretType>
+public interface IDisplayTextValue<TValueType, TConcreteType>
 {
     string Key { get; set; }
     string DisplayText { get; set; }
@@ -17,7 +17,7 @@ public interface IDisplayTextValue<TValueType, TConcretType>
     /// </summary>
     int IsChecked { get; set; }
 
-    List<TConcretType> Children { get; set; }
+    List<TConcreteType> Children { get; set; }
 }
 
 /// <summary>
